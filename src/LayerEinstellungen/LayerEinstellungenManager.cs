@@ -497,7 +497,6 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 					aL.Remove(0);
 					aL = bgCol_Neu;
-					count1++;
 				}
 
 				if(aL.StartsWith("BGCOLOR_3D_WIN:"))
@@ -507,7 +506,6 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 					aL.Remove(0);
 					aL = bgCol_3D;
-					count1++;
 				}
 
 				if(aL.StartsWith("FARBVERLAUF:"))
@@ -516,7 +514,6 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 					aL.Remove(0);
 					aL = farbVerlauf_Neu;
-					count1++;
 				}
 
 				if(aL.StartsWith("ElColor_Fundamente:"))
@@ -526,119 +523,102 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 					aL.Remove(0);
 					aL = elCOlor;
-					count1++;
 				}
 
 				if(aL.StartsWith("MASZTEXTFONT:"))
 				{
 					aL.Remove(0);
 					aL = "MASZTEXTFONT:\t\t" + MaszTextFont;
-					count1++;
 				}
 						
 				if(aL.StartsWith("MASZTEXTGR_GESAMT:"))
 				{
 					aL.Remove(0);
 					aL = "MASZTEXTGR_GESAMT:\t\t" + MTextGr_Gesamt.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("MASZTEXTGR_DETAIL:"))
 				{
 					aL.Remove(0);
 					aL = "MASZTEXTGR_DETAIL:\t\t" + MTextGr_Detail.ToString(nfi);
-					count1++;
 				}
 						
 				if(aL.StartsWith("MASZTEXTGR_ADDITION:"))
 				{
 					aL.Remove(0);
 					aL = "MASZTEXTGR_ADDITION:\t\t" + MTextGr_AddMasz.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("POSTEXTGR_ANBAUTEILE:"))
 				{
 					aL.Remove(0);
 					aL = "POSTEXTGR_ANBAUTEILE:\t\t" + MTextGr_PosAbtl.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("SCHR_DARST_UEBS:"))
 				{
 					aL.Remove(0);
 					aL = "SCHR_DARST_UEBS:\t\t" + UebSchraubenDarstellung.ToString();
-					count1++;
 				}
 
 				if(aL.StartsWith("POSBEZCHN_ATTRIB:"))
 				{
 					aL.Remove(0);
 					aL = "POSBEZCHN_ATTRIB:\t\t" + iPosBezAnsicht_Att.ToString();
-					count1++;
 				}
 
 				if(aL.StartsWith("KPL_PRJ_MODE_ATTRIB:"))
 				{
 					aL.Remove(0);
 					aL = "KPL_PRJ_MODE_ATTRIB:\t\t" + iKplProjektion_Att.ToString();
-					count1++;
 				}
 
 				if(aL.StartsWith("BemUeb_Globalfaktor:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_Globalfaktor:\t\t" + BU_Globalfaktor.ToString(nfi);
-					count1++;
 				}
 						
 				if(aL.StartsWith("BemUeb_InnenAbstand:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_InnenAbstand:\t\t" + BU_InnenAbstand.ToString(nfi);
-					count1++;
 				}
 						
 				if(aL.StartsWith("BemUeb_Ueberstand:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_Ueberstand:\t\t" + BU_Ueberstand.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("BemUeb_Schraegstrich:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_Schraegstrich:\t\t" + BU_Schraegstrich.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("BemUeb_TextGroesse:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_TextGroesse:\t\t" + BU_TextGroesse.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("BemUeb_AbstandMaszL:"))
 				{
 					aL.Remove(0);
 					aL = "BemUeb_AbstandMaszL:\t\t" + BU_AbstandMaszL.ToString(nfi);
-					count1++;
 				}
 
 				if(aL.StartsWith("MO_VOUTEN_ELEMENT:"))
 				{
 					aL.Remove(0);
 					aL = "MO_VOUTEN_ELEMENT:\t\t" + MO_Voutenelement.ToString();
-					count1++;
 				}
 
 				if(aL.StartsWith("MO_VOUTEN_LAENGE_DEFAULT:"))
 				{
 					aL.Remove(0);
 					aL = "MO_VOUTEN_LAENGE_DEFAULT:\t\t" + MO_default_VoutenLaenge.ToString(nfi);
-					count1++;
 				}
 
 				// Lines that became empty are not written back.
@@ -977,12 +957,13 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		}
 
 		/// <summary>
-		/// Each access appends the layer names again to the same list without clearing it first.
+		/// Each access refills the list with the names of the current layers, in list order.
 		/// </summary>
 		public ArrayList LayerNamen
 		{
 			get
 			{
+				layerNamen.Clear();
 				foreach(LayerEinstellung le in this.LayerList)
 				{
 					layerNamen.Add(le.Layer);
@@ -1009,13 +990,14 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		}
 
 		/// <summary>
-		/// Each access appends the colours of all layers again to the same list. ScreenColor must
-		/// be a numeric string.
+		/// Each access refills the list with the colours of the current layers, in list order.
+		/// ScreenColor must be a numeric string.
 		/// </summary>
 		public System.Collections.ArrayList ScreenColors
 		{
 			get
 			{
+				screenColors.Clear();
 				foreach(LayerEinstellung item in this.LayerList)
 				{
 					Color c = intToColor(Convert.ToInt32(item.ScreenColor));

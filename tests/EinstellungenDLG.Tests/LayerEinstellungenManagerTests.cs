@@ -147,6 +147,30 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 		}
 
 		[Fact]
+		public void SpeichertSchluesselVorDenLayerZeilen()
+		{
+			string pfad = Datei("LAYER.CFG", "BGCOLOR: 0", ProfilZeile, BlechZeile);
+
+			new LayerEinstellungenManager(pfad).saveLayerList();
+
+			LayerEinstellungenManager geladen = new LayerEinstellungenManager(pfad);
+			Assert.Equal(new[] { "S3D_PROFILE", "S3D_BLECHE" }, geladen.LayerList.Select(l => l.Layer));
+			Assert.Equal(Color.FromArgb(0, 0, 0), geladen.BgColor);
+		}
+
+		[Fact]
+		public void LayerNamenUndScreenColorsWachsenNichtBeimLesen()
+		{
+			LayerEinstellungenManager m = new LayerEinstellungenManager(Datei("LAYER.CFG", ProfilZeile, BlechZeile));
+
+			Assert.Equal(2, m.LayerNamen.Count);
+			Assert.Equal(new object[] { "S3D_PROFILE", "S3D_BLECHE" }, m.LayerNamen.ToArray());
+
+			m.uebernehmeAcadFarben();
+			Assert.Equal(new object[] { Color.FromArgb(255, 0, 0), Color.FromArgb(255, 127, 0) }, m.ScreenColors.ToArray());
+		}
+
+		[Fact]
 		public void UebernimmtAcadFarbenAlsBildschirmfarben()
 		{
 			LayerEinstellungenManager m = new LayerEinstellungenManager(Datei("LAYER.CFG", ProfilZeile, BlechZeile));
