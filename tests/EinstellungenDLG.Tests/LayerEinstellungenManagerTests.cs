@@ -49,15 +49,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 				new[] { le.Inhalt, le.Layer, le.AutoCADFarbe, le.AutoCADText, le.IsbCadStift, le.IsbCadText, le.IsbCadLayerNr, le.ScreenColor });
 			Assert.Equal("S3D_BLECHE", m.LayerList[1].Layer);
 
-			Assert.Equal(Color.FromArgb(0, 0, 255), m.BgColor);
-			Assert.Equal(Color.FromArgb(200, 200, 200), m.BgColor_3D_Win);
-			Assert.Equal(0, m.set_BK_Farbverlauf);
-			Assert.Equal(Color.FromArgb(128, 128, 128), m.ElColor_Fundamente);
-			Assert.Equal("Courier", m.maszTextFont);
-			Assert.Equal(new[] { 4.5, 3.25, 2.1, 6.5 }, new[] { m.mTextGr_Gesamt, m.mTextGr_Detail, m.mTextGr_AddMasz, m.mTextGr_PosAbtl });
-			Assert.Equal(new[] { 1, 1, 1, 2 }, new[] { m.uebSchraubenDarstellung, m.iPosBezAnsicht_Att, m.iKplProjektion_Att, m.MO_Voutenelement });
-			Assert.Equal(new[] { 2.5, 150, 120, 80, 250, 900, 1750.5 },
-				new[] { m.BU_Globalfaktor, m.BU_InnenAbstand, m.BU_Ueberstand, m.BU_Schraegstrich, m.BU_TextGroesse, m.BU_AbstandMaszL, m.MO_default_VoutenLaenge });
+			Assert.Equal(new object[] { Color.FromArgb(0, 0, 255).ToArgb(), Color.FromArgb(200, 200, 200).ToArgb(), 0, Color.FromArgb(128, 128, 128).ToArgb(), "Courier",
+			                            4.5, 3.25, 2.1, 6.5, 1, 1, 1, 2.5, 150.0, 120.0, 80.0, 250.0, 900.0, 2, 1750.5 }, Schluessel(m));
 		}
 
 		[Fact]
@@ -65,14 +58,20 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 		{
 			LayerEinstellungenManager m = new LayerEinstellungenManager(Datei("LAYER.CFG", ProfilZeile, "MASZTEXTFONT:"));
 
-			Assert.Equal(Color.White, m.BgColor);
-			Assert.Equal(Color.LightGray, m.BgColor_3D_Win);
-			Assert.Equal(1, m.set_BK_Farbverlauf);
-			Assert.Equal("Arial", m.maszTextFont);
-			Assert.Equal(new[] { 3.5, 2.5, 1.8, 5.0 }, new[] { m.mTextGr_Gesamt, m.mTextGr_Detail, m.mTextGr_AddMasz, m.mTextGr_PosAbtl });
-			Assert.Equal(new[] { 2, 0, 0, 0 }, new[] { m.uebSchraubenDarstellung, m.iPosBezAnsicht_Att, m.iKplProjektion_Att, m.MO_Voutenelement });
-			Assert.Equal(new[] { 1.0, 200, 200, 100, 200, 1000, 1500 },
-				new[] { m.BU_Globalfaktor, m.BU_InnenAbstand, m.BU_Ueberstand, m.BU_Schraegstrich, m.BU_TextGroesse, m.BU_AbstandMaszL, m.MO_default_VoutenLaenge });
+			Assert.Equal(new object[] { Color.White.ToArgb(), Color.LightGray.ToArgb(), 1, Color.White.ToArgb(), "Arial",
+			                            3.5, 2.5, 1.8, 5.0, 2, 0, 0, 1.0, 200.0, 200.0, 100.0, 200.0, 1000.0, 0, 1500.0 }, Schluessel(m));
+		}
+
+		/// <summary>
+		/// The values of all keys the reader knows, colours as ARGB, in the order of the tests' expectations.
+		/// </summary>
+		private static object[] Schluessel(LayerEinstellungenManager m)
+		{
+			return new object[] { m.BgColor.ToArgb(), m.BgColor_3D_Win.ToArgb(), m.set_BK_Farbverlauf, m.ElColor_Fundamente.ToArgb(), m.maszTextFont,
+			                      m.mTextGr_Gesamt, m.mTextGr_Detail, m.mTextGr_AddMasz, m.mTextGr_PosAbtl,
+			                      m.uebSchraubenDarstellung, m.iPosBezAnsicht_Att, m.iKplProjektion_Att,
+			                      m.BU_Globalfaktor, m.BU_InnenAbstand, m.BU_Ueberstand, m.BU_Schraegstrich, m.BU_TextGroesse, m.BU_AbstandMaszL,
+			                      m.MO_Voutenelement, m.MO_default_VoutenLaenge };
 		}
 
 		[Fact]
@@ -129,13 +128,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 			Assert.Equal(new[] { "S3D_PROFILE", "S3D_NEU" }, geladen.LayerList.Select(l => l.Layer));
 			Assert.Equal("5", geladen.LayerList[1].AutoCADFarbe);
 			Assert.Equal("16711680", geladen.LayerList[0].ScreenColor);
-			Assert.Equal(m.BgColor, geladen.BgColor);
-			Assert.Equal(m.BgColor_3D_Win, geladen.BgColor_3D_Win);
-			Assert.Equal(3.25, geladen.mTextGr_Detail);
-			Assert.Equal(1, geladen.iKplProjektion_Att);
-			Assert.Equal(2, geladen.MO_Voutenelement);
+			Assert.Equal(Schluessel(m), Schluessel(geladen));
 			Assert.Equal(Color.FromArgb(10, 20, 30), geladen.ElColor_Stiffeners);
-			Assert.Equal(m.BU_AbstandMaszL, geladen.BU_AbstandMaszL);
 
 			Assert.Contains("    (setq sg25 3.25)", Zeilen("bemaszungs_config.lsp"));
 			Assert.Contains("    (setq KplProjMode 1)", Zeilen("bemaszungs_config.lsp"));
