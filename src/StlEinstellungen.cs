@@ -16,6 +16,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG
 		private ArrayList ProfilgruppenListe;
 		private ArrayList ProfilgruppenListe_Verwendet;
 		private ArrayList lstComments;
+		private int naechstesProfil = 0;
 
 		public StlEinstellungen()
 		{
@@ -36,6 +37,9 @@ namespace Ellelor.Stahl3D.EinstellungenDLG
 
 		public StlEinstellungen(string configName)
 		{
+            ProfilgruppenListe = new ArrayList();
+            ProfilgruppenListe_Verwendet= new ArrayList();
+            lstComments = new ArrayList();
 			MessageBox.Show(configName);
 		}
 
@@ -101,9 +105,14 @@ namespace Ellelor.Stahl3D.EinstellungenDLG
 			{}
 		}
 
+        /// <summary>
+        /// Each call returns the next profile group in file order, and null once all were returned.
+        /// </summary>
         public string getNextProfil()
         {
-            return this.ProfilgruppenListe.ToString();
+            if (naechstesProfil < ProfilgruppenListe.Count)
+                return (string)this.ProfilgruppenListe[naechstesProfil++];
+            return null;
         }
 
         public ArrayList ProfilgruppenVerwendet

@@ -129,9 +129,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		{
 			NumberFormatInfo nfi = new System.Globalization.CultureInfo("en-US",false).NumberFormat;
 			// FileMode.Open throws if the file does not exist. The exception is caught in
-			// initManager.
-			FileStream fs = new FileStream(fullQualifFileName, FileMode.Open);
-
+			// initManager; using closes the file on any read error too.
+			using (FileStream fs = new FileStream(fullQualifFileName, FileMode.Open))
 			if(fs != null)
 			{
 				StreamReader sr  = new StreamReader(fs);
@@ -297,11 +296,10 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		// write Configuration File
 		private void writeConfigFile(Color bgCol, LayerList l, string fullQualifFileName)
 		{
-			// Writing first reads the existing file, so FileMode.Open requires it to exist.
-			// Otherwise this throws before anything is written, and saveLayerList does not catch
-			// it.
+			// Writing first reads the existing file. On a first run FileMode.OpenOrCreate starts from
+			// an empty file, so every key is appended below with its header.
 			NumberFormatInfo nfi = new System.Globalization.CultureInfo("en-US",false).NumberFormat;
-			FileStream fsi      = new FileStream(fullQualifFileName, FileMode.Open);
+			FileStream fsi      = new FileStream(fullQualifFileName, FileMode.OpenOrCreate);
 			StreamReader sri    = new StreamReader(fsi);
 			ArrayList arrIn     = new ArrayList();
 			ArrayList arrOut    = new ArrayList();
@@ -796,8 +794,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 		/// <summary>
 		/// This saves in a fixed order: settings file, Lisp text settings, macro defaults, plate
-		/// colours. An exception in an earlier step stops the later ones. Only writePlateColors
-		/// catches its own errors.
+		/// colours. An exception in an earlier step stops the later ones, and every step passes its
+		/// errors on to the caller.
 		/// </summary>
 		public void saveLayerList()
 		{
@@ -825,8 +823,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		}
 
 		/// <summary>
-		/// Write errors are only written to the console. The caller is not told that the save
-		/// failed.
+		/// Write errors are written to the console and passed on, so the caller learns that the
+		/// save failed.
 		/// </summary>
 		public void writePlateColors()
 		{
@@ -867,6 +865,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 			catch(Exception e)
 			{
 				Console.WriteLine(e.Message);
+				throw;
 			}
 		}
 

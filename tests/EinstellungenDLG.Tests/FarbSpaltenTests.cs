@@ -8,8 +8,8 @@ using Xunit;
 namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 {
 	/// <summary>
-	/// Draws a grid with one column and one row on a shown form and reads back the middle of the
-	/// colour bar that the cell paints.
+	/// Draws a grid with one column, one row and the new-row placeholder on a shown form and reads
+	/// back the middle of the colour bar that the cell of the row paints.
 	/// </summary>
 	public class FarbSpaltenTests
 	{
@@ -35,7 +35,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 			{
 				DataGridView grid = new DataGridView();
 				grid.Dock = DockStyle.Fill;
-				grid.AllowUserToAddRows = false;
+				// The grid also shows the new-row placeholder, whose cell has no value.
+				grid.AllowUserToAddRows = true;
 				spalte.Width = 100;
 				grid.Columns.Add(spalte);
 				form.Controls.Add(grid);

@@ -135,8 +135,12 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.Tests
 			Assert.Contains("    (setq _Vouten_Default_Laenge 1750.5)", Zeilen("makro_defaults.lsp"));
 			Assert.Contains("Steifen:\t\trgb 10 20 30", Zeilen("PlateColors.cfg"));
 
-			File.Delete(pfad);
-			Assert.Throws<FileNotFoundException>(() => m.saveLayerList());
+			// Saving also works where none of the files exists yet, as on a first run.
+			foreach (string datei in Directory.GetFiles(ConfigOrdner))
+				File.Delete(datei);
+			m.saveLayerList();
+			Assert.Equal(4, Directory.GetFiles(ConfigOrdner).Length);
+			Assert.Contains("BGCOLOR:\t\t255", Zeilen("LAYER.CFG"));
 		}
 
 		[Fact]

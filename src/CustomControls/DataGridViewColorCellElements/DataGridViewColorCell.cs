@@ -73,6 +73,9 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCellE
 				cellStyle , 
 				advancedBorderStyle , 
 				paintParts );
+			// A cell without a value, such as the new-row placeholder's, keeps the plain button.
+			if (value == null)
+				return;
 			// Turn the cells value into a color.
 			int number = Int32.Parse(value.ToString());
 			// The value is a packed 0xRRGGBB integer; e.g. 16711680 gives red 255, green 0, blue
@@ -93,6 +96,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCellE
 				graphics.FillRectangle(brush ,cellBounds.X + 5, cellBounds.Y + 8, cellBounds.Width - 12, 5);
 				graphics.DrawRectangle(Pens.Black, cellBounds.X + 5, cellBounds.Y + 8, cellBounds.Width - 12, 5);
 			}
+			brush.Dispose();
 		}//end void Paint
 	}// end class DataGridViewColorCell
 }// end namespace DataGridViewColorCellElements

@@ -88,12 +88,15 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
         {
             // Paint the base first to get the combo boxes border and dropdown image.
             base.Paint(graphics,clipBounds,cellBounds,rowIndex,elementState,value,formattedValue,errorText,cellStyle,advancedBorderStyle,paintParts);
+            // A cell without a value, such as the new-row placeholder's, keeps the plain combo box.
+            if (value == null)
+                return;
 
             // Turn the cells value into a number used to identify the correct color from the
             // underlying ColorTable.
             int number = Int32.Parse(value.ToString());
             // The value is parsed as an int because the table keys are ints. This throws if value
-            // is null or not a number, or if the owning column is not a
+            // is not a number, or if the owning column is not a
             // DataGridViewColorComboBoxColumn or has no table. A number missing from the table
             // unboxes null and throws too.
             Brush brush = new SolidBrush((Color)(this.OwningColumn as DataGridViewColorComboBoxColumn).NumberedColorTable.ColorTable[number]);
@@ -114,7 +117,9 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
                 sf.Alignment = StringAlignment.Far;
                 sf.LineAlignment = StringAlignment.Center;
                 graphics.DrawString(value.ToString(), cellStyle.Font, Brushes.Black , cellBounds.X + (cellBounds.Width - 25), cellBounds.Y + cellBounds.Height /2 ,sf);
+                sf.Dispose();
             }
+            brush.Dispose();
         }
         #endregion
     }

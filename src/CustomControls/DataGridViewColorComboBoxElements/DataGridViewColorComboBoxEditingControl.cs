@@ -34,7 +34,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
 			{
 				if((e.State & DrawItemState.Focus) == DrawItemState.Focus)
 				{
-					e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight),r);
+					e.Graphics.FillRectangle(SystemBrushes.Highlight,r);
 				}
 				else
 				{
@@ -43,7 +43,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
 			}
 			else
 			{
-				e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control),r);
+				e.Graphics.FillRectangle(SystemBrushes.Control,r);
 			}
 			// Index -1 means no item, e.g. an empty list; only a small yellow strip is drawn then.
 			if (e.Index > -1)
@@ -88,6 +88,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
 					e.Graphics.DrawString(item.ToString(), e.Font, Brushes.Black , r.X + (r.Width - 5), r.Y + r.Height /2 ,sf);
 				}
 				
+				brush.Dispose();
+				sf.Dispose();
 								
 			}
 			else
