@@ -14,26 +14,26 @@ namespace Allgemein
         /// Declared public so callers can pass their process id to the library before asking for
         /// paths.
         /// </summary>
-        [DllImport("cinst.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
+        [DllImport(dllName, SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
         public static extern int SetProcessID
             (
             int callerID
             );
 
-        [DllImport("cinst.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
+        [DllImport(dllName, SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
         private static extern int UserPath(
             [MarshalAs(UnmanagedType.LPStr)]
                 StringBuilder path
             );
 
-        [DllImport("cinst.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
+        [DllImport(dllName, SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
         private static extern int IsbcadConfigPath(
             [MarshalAs(UnmanagedType.LPStr)]
                 StringBuilder path
             );
 
 
-        [DllImport("cinst.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
+        [DllImport(dllName, SetLastError = true, CallingConvention = CallingConvention.StdCall, ExactSpelling = true, CharSet = CharSet.Ansi)]
         private static extern int DataPath(
             [MarshalAs(UnmanagedType.LPStr)]
                 StringBuilder path
