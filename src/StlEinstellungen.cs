@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections;
-using System.Globalization;
 
 
 namespace Ellelor.Stahl3D.EinstellungenDLG
@@ -57,7 +56,6 @@ namespace Ellelor.Stahl3D.EinstellungenDLG
 		/// </summary>
 		private void readConfigFile(string fullQualifFileName)
 		{
-			NumberFormatInfo numberFormatInfo = new CultureInfo("en-US",false).NumberFormat;
 			StreamReader reader=new StreamReader(new FileStream(fullQualifFileName,FileMode.Open));
 			string line=null;
 			while(reader.Peek()!=-1)
@@ -148,9 +146,9 @@ namespace Ellelor.Stahl3D.EinstellungenDLG
             {
                 writer.WriteLine(":" + spbezeichner);
             }
-            foreach (string Profilsortiering in ProfilgruppenListe_Verwendet)
+            foreach (string Profilsortierung in ProfilgruppenListe_Verwendet)
             {
-                writer.WriteLine(Profilsortiering);
+                writer.WriteLine(Profilsortierung);
             }
             writer.Close();
         }

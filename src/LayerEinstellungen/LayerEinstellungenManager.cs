@@ -127,7 +127,6 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 		private void readConfigFile(string fullQualifFileName)
 		{
-			NumberFormatInfo nfi = new System.Globalization.CultureInfo("en-US",false).NumberFormat;
 			// FileMode.Open throws if the file does not exist. The exception is caught in
 			// initManager; using closes the file on any read error too.
 			using (FileStream fs = new FileStream(fullQualifFileName, FileMode.Open))
@@ -161,14 +160,14 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 							// constructor in a different order.
 							string inhalt         = aL[0].ToString();
 							string layer          = aL[1].ToString();
-							string layerText      = aL[2].ToString();
-							string colorRGB       = aL[3].ToString();
-							string acadColor      = aL[4].ToString();
-							string acadText       = aL[5].ToString();
-							string stift          = aL[6].ToString();
-							string stiftText      = aL[7].ToString();
+							string acadFarbe      = aL[2].ToString();
+							string acadText       = aL[3].ToString();
+							string isbStift       = aL[4].ToString();
+							string isbText        = aL[5].ToString();
+							string layerNr        = aL[6].ToString();
+							string screenColor    = aL[7].ToString();
 
-							LayerEinstellung le   = new LayerEinstellung(inhalt, layer, acadColor, acadText, layerText, colorRGB, stift, stiftText);
+							LayerEinstellung le   = new LayerEinstellung(inhalt, layer, isbStift, isbText, acadFarbe, acadText, layerNr, screenColor);
 							layerList.Add(le);
 						}
 
@@ -216,7 +215,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 						if(line.StartsWith("MASZTEXTGR_DETAIL:"))
 						{
-							MTextGr_Detail = readDoubleFromConfigline(line, "MASZTEXTGR_GESAMT:");
+							MTextGr_Detail = readDoubleFromConfigline(line, "MASZTEXTGR_DETAIL:");
 						}
 
 						if(line.StartsWith("MASZTEXTGR_ADDITION:"))
