@@ -327,20 +327,19 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 			foreach(LayerEinstellung i in l)
 			{
-				int argh = i.Inhalt.Length;
-				if(argh > maxInhaltLength)
+				int inhaltLength = i.Inhalt.Length;
+				if(inhaltLength > maxInhaltLength)
 				{
-					maxInhaltLength = argh;
+					maxInhaltLength = inhaltLength;
 				}
 
-				int aargh = i.Layer.Length;
-				if(aargh > maxLayerLength)
+				int layerLength = i.Layer.Length;
+				if(layerLength > maxLayerLength)
 				{
-					maxLayerLength = aargh;
+					maxLayerLength = layerLength;
 				}
 			}
 
-			int count = 0;
 			ArrayList arrLayerInfo = new ArrayList();
 			foreach(LayerEinstellung item in l)
 			{
@@ -348,9 +347,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 				// "{0,-13}", left-aligned and padded to 13. Columns 2 to 6 are right-aligned to 6
 				// characters and the screen colour to 12.
 				string line = String.Format("{0,-" + (maxInhaltLength+3).ToString() + "} {1,-" + maxLayerLength.ToString() + "} {2,6} {3,6} {4,6} {5,6} {6,6} {7,12}",
-				                            l[count].Inhalt, l[count].Layer, l[count].AutoCADFarbe, l[count].AutoCADText, l[count].IsbCadStift, l[count].IsbCadText, l[count].IsbCadLayerNr, l[count].ScreenColor);
+				                            item.Inhalt, item.Layer, item.AutoCADFarbe, item.AutoCADText, item.IsbCadStift, item.IsbCadText, item.IsbCadLayerNr, item.ScreenColor);
 				arrLayerInfo.Add("LAYER:" + line);
-				count++;
 			}
 
 			// A key missing from the file is appended with its ':' comment header. The loop below
@@ -388,11 +386,11 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 			if(!isArrListMember(arrIn, "ElColor_Fundamente:"))
 			{
 				int color = (ElColor_Fundamente.R << 16) | (ElColor_Fundamente.G << 8) | ElColor_Fundamente.B;
-				string elCOlor = "ElColor_Fundamente:\t\t" + color.ToString();
+				string elColor = "ElColor_Fundamente:\t\t" + color.ToString();
 
 				arrIn.Add(":");
 				arrIn.Add(":Elementfarben");
-				arrIn.Add(elCOlor);
+				arrIn.Add(elColor);
 			}
 
 			if(!isArrListMember(arrIn, "SCHR_DARST_UEBS:"))
@@ -516,10 +514,10 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 				if(aL.StartsWith("ElColor_Fundamente:"))
 				{
 					int color = (ElColor_Fundamente.R << 16) | (ElColor_Fundamente.G << 8) | ElColor_Fundamente.B;
-					string elCOlor = "ElColor_Fundamente:\t\t" + color.ToString();
+					string elColor = "ElColor_Fundamente:\t\t" + color.ToString();
 
 					aL.Remove(0);
-					aL = elCOlor;
+					aL = elColor;
 				}
 
 				if(aL.StartsWith("MASZTEXTFONT:"))
@@ -683,13 +681,13 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		/// A missing file sets all six plate colours to RGB(240,240,0), not to the Yellow field
 		/// defaults. Unreadable lines leave a colour at its previous value.
 		/// </summary>
-		private void ReadPlateColors(string fullQualiedfFileName) 
+		private void ReadPlateColors(string fullQualifFileName) 
 		{
 			NumberFormatInfo nfi = new System.Globalization.CultureInfo("en-US",false).NumberFormat;
 
-			if(File.Exists(fullQualiedfFileName))
+			if(File.Exists(fullQualifFileName))
 			{
-				FileStream fs = new FileStream(fullQualiedfFileName, FileMode.Open);
+				FileStream fs = new FileStream(fullQualifFileName, FileMode.Open);
 			
 				if(fs != null)
 				{
