@@ -702,7 +702,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 						{
 							// A line may match only one identifier, because each identifier ends
 							// with its own word and a colon.
-							for (int i=0; i<6; i++)
+							for (int i=0; i<Identifier.Length; i++)
 							{
 								if(line.StartsWith(Identifier[i]))
 								{
@@ -745,8 +745,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 		private Color StringReadPlateColor(string strColInfo)
 		{
 			char[] delimiters = new char[] { ' ', '\t'};
-			Color aktColor;
-			aktColor = new System.Drawing.Color();
+			Color aktColor = new Color();
 
 			// Tabs become spaces first. Runs of several spaces still split into empty tokens,
 			// though, and make the count differ from four.
@@ -755,12 +754,12 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 			if (splitsubStrings.Length == 4)
 			{
-				int intOut;
+				int R, G, B;
 				// A token that fails to parse yields 0 for that channel. Values above 255 make
 				// FromArgb throw.
-				int.TryParse(splitsubStrings[1],out intOut); int R = intOut;
-				int.TryParse(splitsubStrings[2],out intOut); int G = intOut;
-				int.TryParse(splitsubStrings[3],out intOut); int B = intOut;
+				int.TryParse(splitsubStrings[1],out R);
+				int.TryParse(splitsubStrings[2],out G);
+				int.TryParse(splitsubStrings[3],out B);
 
 				aktColor = Color.FromArgb(255, R, G, B);
 			}
@@ -776,8 +775,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 			int r = (rgb >> 16) & 0xFF;
 			int g = (rgb >> 8) & 0xFF;
 			int b = rgb & 0xFF;
-			Color c = Color.FromArgb(r, g, b);
-			return c;
+			return Color.FromArgb(r, g, b);
 		}
 
 		/// <summary>
@@ -836,7 +834,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 					// The loop index matches the Identifier order, so identifier and colour stay
 					// paired.
-					for (int i=0; i<6; i++)
+					for (int i=0; i<Identifier.Length; i++)
 					{
 						Color aktColor = ElColor_PlatesGeneral;
 

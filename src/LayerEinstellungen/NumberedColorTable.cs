@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Collections;
-using Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorComboBoxElements;
 
 namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 {

@@ -29,8 +29,8 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
 			// Copy of the item bounds so the offsets below stay relative to this item.
-			Rectangle r = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);	
-			if(this.Enabled == true)
+			Rectangle r = e.Bounds;	
+			if(this.Enabled)
 			{
 				if((e.State & DrawItemState.Focus) == DrawItemState.Focus)
 				{
@@ -53,7 +53,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.CustomControls.DataGridViewColorCombo
 				int number = Int32.Parse(item.ToString());
 				// Items must be numeric strings that are keys of the current cell's column table;
 				// otherwise parsing or unboxing throws.
-				Brush brush = new SolidBrush((Color)(((DataGridViewColorComboBoxCell)this.EditingControlDataGridView.CurrentCell).OwningColumn as DataGridViewColorComboBoxColumn).NumberedColorTable.ColorTable[number]);
+				Brush brush = new SolidBrush((Color)(this.EditingControlDataGridView.CurrentCell.OwningColumn as DataGridViewColorComboBoxColumn).NumberedColorTable.ColorTable[number]);
 				StringFormat sf = new StringFormat();
 				sf.Alignment = StringAlignment.Far;
 				sf.LineAlignment = StringAlignment.Center;
