@@ -29,7 +29,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 
 		// Other
 		private ACadColorIndex      aci;			// hält die Farbwerte für 255 AutoCAD Farben
-		private IsbCadStifte        isbcadStifte;	// hält alle möglichen IbsCadStifte und Werte zur Zeichnungsausgabe
+		private IsbCadStifte        isbcadStifte;	// hält alle möglichen IsbCadStifte und Werte zur Zeichnungsausgabe
 
 		// Mengenermittlung
 		private Color elColor_Fundamente   = Color.White;
