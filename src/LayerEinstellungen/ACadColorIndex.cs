@@ -44,7 +44,7 @@ namespace Ellelor.Stahl3D.EinstellungenDLG.LayerEinstellungen
 			}
 
 			int[] grau = { 51, 80, 105, 130, 190, 255 };
-			for (int i=0; i<6; i++)
+			for (int i=0; i<grau.Length; i++)
 				farben[249+i] = Color.FromArgb(grau[i], grau[i], grau[i]);
 
 			return farben;
